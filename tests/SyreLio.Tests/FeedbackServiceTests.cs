@@ -10,8 +10,8 @@ using SyreLio;
 using Xunit;
 
 /// <summary>
-/// Registration and uploads against the feedback service's stand-in, on the port that App.config
-/// gives SyreLio.
+/// Registration and uploads against the feedback service's stand-in, started on this machine by
+/// each test.
 /// </summary>
 public class FeedbackServiceTests : IDisposable
 {
