@@ -73,7 +73,7 @@ public class TopScoreListTests
         copy.percentileEstimation.estimationArray[5] = 1;
 
         Assert.Equal(new uint[] { 10, 20 }, list.top100.Keys);
-        Assert.Equal(7u, list.percentileEstimation.estimationArray[5]);
+        Assert.Contains("[5]=7 [6]=0", list.percentileEstimation.ToString());
         Assert.Equal(7, copy.percentileEstimation.totalKnownClients);
         Assert.Equal(3, copy.top100.Count);
     }
