@@ -29,6 +29,7 @@ namespace LeaderboardService
     public class Leaderboard : ILeaderboard
     {
         private const int Kept = 100;
+        private const int Bands = 100;
         private readonly TopScoreList list = new TopScoreList();
 
         public static ServiceHost Start(int port)
@@ -85,15 +86,15 @@ namespace LeaderboardService
         /// </summary>
         private static int BandOf(uint score)
         {
-            const int multiplier = int.MaxValue / (Kept / 2 * (Kept + 1));
+            const int multiplier = int.MaxValue / (Bands / 2 * (Bands + 1));
             if (score > int.MaxValue)
                 return 0;
-            for (int band = 0; band < Kept - 1; band++)
+            for (int band = 0; band < Bands - 1; band++)
             {
                 if (score < (band + 1) * (band + 2) / 2 * multiplier)
                     return band;
             }
-            return Kept - 1;
+            return Bands - 1;
         }
     }
 }
