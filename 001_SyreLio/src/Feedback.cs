@@ -22,9 +22,9 @@ namespace SyreLio
         /// </summary>
         public static void Send()
         {
-            // HasFeedback reloads doc from disk, so EnqueuedXml on the send thread reads the file
-            // as it was at this check. A send starts only when at least one Feed element is
-            // queued.
+            // HasFeedback reloads doc from disk and each enqueue saves it, so EnqueuedXml on the
+            // send thread reads the file as it stands. A send starts only when at least one Feed
+            // element is queued.
             if (HasFeedback)
                 new Thread(new ThreadStart(AsyncSendAllFeedback)).Start();
         }
@@ -35,18 +35,26 @@ namespace SyreLio
 
         /// <summary>
         /// Actually sends the feedback to the web service
-        /// then clears the xml file on success
+        /// then removes the sent messages from the xml file on success
         /// </summary>
         private static void AsyncSendAllFeedback()
         {
             // Serializes sends so two threads do not upload and then clear the same queue.
             lock (_lock)
             {
+                string enqueuedXml;
+                int sent;
+                // doc is shared with the game thread, so it is read and changed under its own lock.
+                lock (doc)
+                {
+                    enqueuedXml = EnqueuedXml;
+                    sent = doc.DocumentElement.ChildNodes.Count;
+                }
                 try
                 {
                     RalretraGamesWebService ws = new RalretraGamesWebService();
                     ws.Timeout = GlobalSetting.webserviceTimeout;
-                    WebServiceResult result = ws.SendFeedback(GuidRegistering.CurrentGuid, GlobalSetting.gameId, EnqueuedXml);
+                    WebServiceResult result = ws.SendFeedback(GuidRegistering.CurrentGuid, GlobalSetting.gameId, enqueuedXml);
                     // Any result other than Fail counts as delivered. On Fail or an exception the
                     // file is left as it is for a later Send.
                     if (result == WebServiceResult.Fail)
@@ -55,9 +63,15 @@ namespace SyreLio
                 catch (Exception)
                 { return; }
 
-                // Runs only after delivery, so messages are cleared only once the service has
-                // them.
-                ResetQueue();
+                // Runs only after delivery and removes only the messages sent, so one enqueued
+                // during the upload stays queued.
+                lock (doc)
+                {
+                    CheckXMLFile();
+                    for (int i = 0; i < sent && doc.DocumentElement.HasChildNodes; i++)
+                        doc.DocumentElement.RemoveChild(doc.DocumentElement.FirstChild);
+                    doc.Save(GlobalSetting.tempFeedbackPath);
+                }
             }
         }
 
@@ -78,16 +92,19 @@ namespace SyreLio
         {
             // Overwrites any existing file with an empty FeedbackRoot, dropping every queued
             // message.
-            XmlTextWriter writer =
-                new XmlTextWriter(GlobalSetting.tempFeedbackPath, null);
+            lock (doc)
+            {
+                XmlTextWriter writer =
+                    new XmlTextWriter(GlobalSetting.tempFeedbackPath, null);
 
-            writer.WriteStartDocument();
-            writer.WriteStartElement("FeedbackRoot");
-            writer.WriteEndElement();//End FeedbackRoot element
-            writer.WriteEndDocument();
-            writer.Close();
-            // Reloads so doc matches the blank file.
-            InitializeXmlDocument();
+                writer.WriteStartDocument();
+                writer.WriteStartElement("FeedbackRoot");
+                writer.WriteEndElement();//End FeedbackRoot element
+                writer.WriteEndDocument();
+                writer.Close();
+                // Reloads so doc matches the blank file.
+                InitializeXmlDocument();
+            }
         }
 
         /// <summary>
@@ -160,7 +177,7 @@ namespace SyreLio
         /// </summary>
         public static bool HasFeedback
         {
-            get { return XmlDocument.DocumentElement.HasChildNodes; }
+            get { lock (doc) return XmlDocument.DocumentElement.HasChildNodes; }
         }
 
         #endregion
@@ -174,13 +191,16 @@ namespace SyreLio
         /// <param name="message">The message being sent</param>
         public static void EnqueueMessage(FeedType feedType, string message)
         {
-            CheckXMLFile();
-            XmlElement element = CreateXmlElement(feedType);
-            element.InnerText = message;
+            lock (doc)
+            {
+                CheckXMLFile();
+                XmlElement element = CreateXmlElement(feedType);
+                element.InnerText = message;
 
-            doc.DocumentElement.AppendChild(element);
-            // Saved at once so the message survives the process exiting before Send.
-            doc.Save(GlobalSetting.tempFeedbackPath);
+                doc.DocumentElement.AppendChild(element);
+                // Saved at once so the message survives the process exiting before Send.
+                doc.Save(GlobalSetting.tempFeedbackPath);
+            }
         }
         #endregion
     }

@@ -57,9 +57,13 @@ namespace SyreLio
         {
             get
             {
-                CheckXMLFile();
-                // Reloaded first so the upload reflects the file, not stale in-memory state.
-                return doc.DocumentElement.InnerXml;
+                // doc is shared with the game thread, so it is reloaded and read under its lock.
+                lock (doc)
+                {
+                    CheckXMLFile();
+                    // Reloaded first so the upload reflects the file, not stale in-memory state.
+                    return doc.DocumentElement.InnerXml;
+                }
             }
         }
 
@@ -90,28 +94,31 @@ namespace SyreLio
         /// <param name="name">The name of the channel to save</param>
         public static void IncrementGameInformationCounter(string name)
         {
-            CheckXMLFile();
-
-            foreach (XmlNode node in doc.DocumentElement.ChildNodes)
+            lock (doc)
             {
-                if (node.Name.ToLower() == name.ToLower())
-                {
-                    int val;
-                    // A missing or non-numeric value parses as 0, so such a counter restarts at 1.
-                    // At Int32.MaxValue the unchecked addition wraps to Int32.MinValue.
-                    Int32.TryParse(node.InnerText, out val);
-                    node.InnerText = (val + 1).ToString();
-                    doc.Save(GlobalSetting.tempInformationPath);
-                    return;
-                }
-            }
+                CheckXMLFile();
 
-            // The name becomes an element name, so it must be a valid XML name or CreateElement
-            // throws.
-            XmlElement element = doc.CreateElement(name);
-            element.InnerText = "1";
-            doc.DocumentElement.AppendChild(element);
-            doc.Save(GlobalSetting.tempInformationPath);
+                foreach (XmlNode node in doc.DocumentElement.ChildNodes)
+                {
+                    if (node.Name.ToLower() == name.ToLower())
+                    {
+                        int val;
+                        // A missing or non-numeric value parses as 0, so such a counter restarts at 1.
+                        // At Int32.MaxValue the unchecked addition wraps to Int32.MinValue.
+                        Int32.TryParse(node.InnerText, out val);
+                        node.InnerText = (val + 1).ToString();
+                        doc.Save(GlobalSetting.tempInformationPath);
+                        return;
+                    }
+                }
+
+                // The name becomes an element name, so it must be a valid XML name or CreateElement
+                // throws.
+                XmlElement element = doc.CreateElement(name);
+                element.InnerText = "1";
+                doc.DocumentElement.AppendChild(element);
+                doc.Save(GlobalSetting.tempInformationPath);
+            }
         }
 
         /// <summary>
@@ -126,7 +133,8 @@ namespace SyreLio
         {
             // Each call folds one sample into the Total, Count and Average kept for the entry
             // matching name and key under root.
-            IncrementGameInformationMultipleCounter(root, name, key, true, value);
+            lock (doc)
+                IncrementGameInformationMultipleCounter(root, name, key, true, value);
         }
 
         /// <summary>
@@ -139,7 +147,8 @@ namespace SyreLio
         public static void IncrementGameInformationMultipleCounter(string root, string name, KeyValuePair<string, string> key)
         {
             // Adds one to a plain counter. A new entry starts at "1".
-            IncrementGameInformationMultipleCounter(root, name, key, false, 1);
+            lock (doc)
+                IncrementGameInformationMultipleCounter(root, name, key, false, 1);
         }
         /// <summary>
         /// Performs the calculations
@@ -353,15 +362,18 @@ namespace SyreLio
         public static void ResetQueue()
         {
             // Overwrites info.xml with an empty GameInformationRoot, discarding every statistic.
-            XmlTextWriter writer =
-                new XmlTextWriter(GlobalSetting.tempInformationPath, null);
+            lock (doc)
+            {
+                XmlTextWriter writer =
+                    new XmlTextWriter(GlobalSetting.tempInformationPath, null);
 
-            writer.WriteStartDocument();            //the temporary game information file is now
-            writer.WriteStartElement("GameInformationRoot"); //setup to be inserted with productive information
-            writer.WriteEndElement();//End GameInformationRoot element
-            writer.WriteEndDocument();
-            writer.Close();
-            InitializeXmlDocument();
+                writer.WriteStartDocument();            //the temporary game information file is now
+                writer.WriteStartElement("GameInformationRoot"); //setup to be inserted with productive information
+                writer.WriteEndElement();//End GameInformationRoot element
+                writer.WriteEndDocument();
+                writer.Close();
+                InitializeXmlDocument();
+            }
         }
 
         /// <summary>

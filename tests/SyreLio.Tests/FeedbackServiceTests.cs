@@ -2,6 +2,8 @@ using System;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 using FeedbackService;
@@ -94,6 +96,47 @@ public class FeedbackServiceTests : IDisposable
                 XElement.Load(received).Elements("Feed").Select(f => (string)f.Attribute("Type") + ":" + f.Value));
         }
         Assert.False(Feedback.HasFeedback);
+    }
+
+    [Fact]
+    public void AMessageQueuedWhileTheUploadRunsStaysQueued()
+    {
+        Feedback.ResetQueue();
+        Feedback.EnqueueMessage(FeedType.Bug, "Crash on level 2");
+
+        // A service that answers only once the game has queued another message.
+        using (var service = new HttpListener())
+        {
+            service.Prefixes.Add("http://127.0.0.1:" + Port + "/");
+            service.Start();
+            Feedback.Send();
+            HttpListenerContext upload = service.GetContext();
+            Feedback.EnqueueMessage(FeedType.Comment, "Nice music");
+            byte[] answer = Encoding.UTF8.GetBytes("<soap:Envelope xmlns:soap='http://schemas.xmlsoap.org/soap/envelope/'><soap:Body>"
+                + "<SendFeedbackResponse xmlns='http://www.ralretra.example'><SendFeedbackResult>Success</SendFeedbackResult></SendFeedbackResponse></soap:Body></soap:Envelope>");
+            upload.Response.ContentType = "text/xml; charset=utf-8";
+            upload.Response.OutputStream.Write(answer, 0, answer.Length);
+            upload.Response.Close();
+            Wait.Until(() => XElement.Load(GlobalSetting.tempFeedbackPath).Elements().Count() < 2);
+        }
+        Assert.Equal(new[] { "Nice music" }, XElement.Load(GlobalSetting.tempFeedbackPath).Elements("Feed").Select(f => f.Value));
+    }
+
+    [Fact]
+    public void CountersKeepEveryIncrementWhileStatisticsUpload()
+    {
+        GameInformation.ResetQueue();
+        using (new FeedbackServer(Port, folder))
+        {
+            Register();
+            for (int i = 0; i < 300; i++)
+            {
+                GameInformation.IncrementGameInformationCounter("GamesStarted");
+                if (i % 10 == 0)
+                    GameInformation.Send();
+            }
+        }
+        Assert.Equal("300", (string)XElement.Load(GlobalSetting.tempInformationPath).Element("GamesStarted"));
     }
 
     [Fact]
