@@ -20,11 +20,10 @@ namespace SyreLio
             {
                 if (IsRegistered)
                 {
-                    RegistryKey key = Registry.CurrentUser;
-                    key = key.OpenSubKey("SOFTWARE", false);
-                    key = key.OpenSubKey("Ralretra", false);
-                    key = key.OpenSubKey("RalretraGames", false);
-                    return (string)key.GetValue("GUID");
+                    using (RegistryKey software = Registry.CurrentUser.OpenSubKey("SOFTWARE", false))
+                    using (RegistryKey ralretra = software.OpenSubKey("Ralretra", false))
+                    using (RegistryKey key = ralretra.OpenSubKey("RalretraGames", false))
+                        return (string)key.GetValue("GUID");
                 }
                 // Null when no ID is stored.
                 return null;
@@ -39,15 +38,15 @@ namespace SyreLio
                 // exception that is caught and reported as not registered.
                 try
                 {
-                    RegistryKey key = Registry.CurrentUser;
-                    key = key.OpenSubKey("SOFTWARE", false);
-                    key = key.OpenSubKey("Ralretra", false);
-                    key = key.OpenSubKey("RalretraGames", false);
-
-                    foreach (string value in key.GetValueNames())
+                    using (RegistryKey software = Registry.CurrentUser.OpenSubKey("SOFTWARE", false))
+                    using (RegistryKey ralretra = software.OpenSubKey("Ralretra", false))
+                    using (RegistryKey key = ralretra.OpenSubKey("RalretraGames", false))
                     {
-                        if (value == "GUID")
-                            return true;
+                        foreach (string value in key.GetValueNames())
+                        {
+                            if (value == "GUID")
+                                return true;
+                        }
                     }
 
                     return false;
@@ -76,15 +75,12 @@ namespace SyreLio
         {
             try
             {
-                RegistryKey key = Registry.CurrentUser;
-                key = key.OpenSubKey("SOFTWARE", true);
                 // CreateSubKey opens an existing key instead of failing, so re-registering
-                // overwrites only the GUID value.
-                key.CreateSubKey("Ralretra");
-                key = key.OpenSubKey("Ralretra", true);
-                key.CreateSubKey("RalretraGames");
-                key = key.OpenSubKey("RalretraGames", true);
-                key.SetValue("GUID", newGuid);
+                // overwrites only the GUID value. Each key it returns is writable and is closed here.
+                using (RegistryKey software = Registry.CurrentUser.OpenSubKey("SOFTWARE", true))
+                using (RegistryKey ralretra = software.CreateSubKey("Ralretra"))
+                using (RegistryKey key = ralretra.CreateSubKey("RalretraGames"))
+                    key.SetValue("GUID", newGuid);
             }
             catch (Exception)
             {
