@@ -1,6 +1,6 @@
 // STAND-IN for the leaderboard service that WcfProxyLib's BBLeaderboardServiceProxy calls: a WCF
 // service on basicHttpBinding at /ConsoleCalculator/Service.svc/text with the three operations
-// the proxy uses (Actions and Namespace as in 003_WcfProxyLib/src/BBLeaderboardService/Service.cs).
+// the proxy uses (Actions and Namespace as in WcfProxyLib/src/BBLeaderboardService/Service.cs).
 // It keeps one WcfDataSync.TopScoreList in memory. VerifyLeaderboardAccess is a serial-key licence
 // check, which this stand-in always refuses.
 // Usage: mono LeaderboardService.exe PORT   (listens on http://localhost:PORT/)
