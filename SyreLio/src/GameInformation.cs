@@ -180,7 +180,7 @@ namespace SyreLio
             //if the root's child (and appropriate attribute) exists, exit;
             else
             {
-                foreach (XmlNode node in (XmlNode)rootNode)
+                foreach (XmlNode node in rootNode)
                 {
                     if (node.Name.ToLower() == name.ToLower())
                         foreach (XmlAttribute att in node.Attributes)
@@ -209,7 +209,7 @@ namespace SyreLio
                                             hasTotal = true;
                                             float.TryParse(child.InnerText, out total);
                                             total += val;
-                                            child.InnerText = total.ToString(); ;
+                                            child.InnerText = total.ToString();
                                         }
                                     if (!hasTotal)
                                     {
@@ -229,9 +229,9 @@ namespace SyreLio
                                         }
                                     if (!hasCount)
                                     {
-                                        XmlNode totalNode = doc.CreateElement("Count");
-                                        totalNode.InnerText = "1";
-                                        node.AppendChild(totalNode);
+                                        XmlNode countNode = doc.CreateElement("Count");
+                                        countNode.InnerText = "1";
+                                        node.AppendChild(countNode);
                                     }
 
                                     foreach (XmlNode child in node.ChildNodes)
@@ -242,9 +242,9 @@ namespace SyreLio
                                         }
                                     if (!hasAverage)
                                     {
-                                        XmlNode totalNode = doc.CreateElement("Average");
-                                        totalNode.InnerText = val.ToString();
-                                        node.AppendChild(totalNode);
+                                        XmlNode averageNode = doc.CreateElement("Average");
+                                        averageNode.InnerText = val.ToString();
+                                        node.AppendChild(averageNode);
                                     }
                                 }
                                 else
