@@ -76,28 +76,28 @@ namespace SyreLio
 
         private static string GetComputerInfo(ComputerInfoType infoType)
         {
-            List<string> types = new List<string>();
+            List<string> propertyNames = new List<string>();
 
             // Property names come from the first instance only. A class with no instances yields
             // no names and an empty element.
-            ManagementClass mgmtThing =
+            ManagementClass managementClass =
                 new ManagementClass(infoType.ToString());
 
-            ManagementObjectCollection moc = mgmtThing.GetInstances();
+            ManagementObjectCollection moc = managementClass.GetInstances();
 
             foreach (ManagementObject mo in moc)
             {
                 foreach (PropertyData pd in mo.Properties)
                 {
-                    types.Add(pd.Name);
+                    propertyNames.Add(pd.Name);
                 }
                 break;
             }
 
-            return GetComputerInfo(infoType, types.ToArray());
+            return GetComputerInfo(infoType, propertyNames.ToArray());
         }
 
-        private static string GetComputerInfo(ComputerInfoType infoType, params string[] type)
+        private static string GetComputerInfo(ComputerInfoType infoType, params string[] propertyNames)
         {
             XmlDocument doc = new XmlDocument();
 
@@ -107,25 +107,25 @@ namespace SyreLio
             doc.AppendChild(info);
 
             { //system information
-                ManagementClass mgmtThing =
+                ManagementClass managementClass =
                     new ManagementClass(infoType.ToString());
 
-                ManagementObjectCollection moc = mgmtThing.GetInstances();
+                ManagementObjectCollection moc = managementClass.GetInstances();
 
                 foreach (ManagementObject mo in moc)
                 {
                     // Every instance adds its values under the same element, so two memory modules
                     // give two Capacity and two Speed children.
-                    for (int i = 0; i < type.Length; i++)
+                    for (int i = 0; i < propertyNames.Length; i++)
                     {
                         // Properties the class lacks or whose value is null are left out instead
                         // of written empty.
-                        if (HasProperty(mo, type[i]))
+                        if (HasProperty(mo, propertyNames[i]))
                         {
-                            object value = mo.GetPropertyValue(type[i]);
+                            object value = mo.GetPropertyValue(propertyNames[i]);
                             if (value != null)
                             {
-                                XmlElement rootChild = doc.CreateElement(type[i]);
+                                XmlElement rootChild = doc.CreateElement(propertyNames[i]);
                                 rootChild.InnerText = value.ToString();
                                 info.AppendChild(rootChild);
                             }
