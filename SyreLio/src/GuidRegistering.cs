@@ -10,8 +10,7 @@ namespace SyreLio
     {
         public static string GenerateNewGuid()
         {
-            Guid guid = Guid.NewGuid();
-            return guid.ToString();
+            return Guid.NewGuid().ToString();
         }
 
         public static string CurrentGuid
@@ -91,8 +90,7 @@ namespace SyreLio
 
         public static void RegisterNewGuid()
         {
-            string guid = Guid.NewGuid().ToString();
-            RegisterNewGuid(guid);
+            RegisterNewGuid(Guid.NewGuid().ToString());
         }
     }
 }
