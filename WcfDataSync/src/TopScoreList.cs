@@ -22,30 +22,28 @@ namespace WcfDataSync
         object ICloneable.Clone() { return Clone(); }
         public TopScoreList Clone()
         {
-            SortedList<uint, TopScoreEntry> top100_Copy = null;
+            SortedList<uint, TopScoreEntry> top100Copy = null;
             SortedList<uint, object> top100to200Copy = null;
             lock (privateLock)
             {
                 // Entries are cloned one by one so the copy's TopScoreEntry values can change
                 // without touching this list.
-                top100_Copy = new SortedList<uint, TopScoreEntry>(top100.Count);
+                top100Copy = new SortedList<uint, TopScoreEntry>(top100.Count);
                 foreach (var kvp in top100)
-                    top100_Copy.Add(kvp.Key, ((TopScoreEntry)kvp.Value.Clone()));
+                    top100Copy.Add(kvp.Key, kvp.Value.Clone());
 
                 top100to200Copy = new SortedList<uint, object>(top100to200.Count);
                 // Values are copied by reference, not cloned.
                 foreach (var kvp in top100to200)
                     top100to200Copy.Add(kvp.Key, kvp.Value);
 
-                TopScoreList newTopScoreListCopy =
-                    new TopScoreList()
-                    {
-                        percentileEstimation = this.percentileEstimation.Clone(),
-                        top100 = top100_Copy, top100to200 = top100to200Copy,
-                        ownerTopScore = this.ownerTopScore,
-                        CurrentVersion = this.CurrentVersion
-                    };
-                return newTopScoreListCopy;
+                return new TopScoreList()
+                {
+                    percentileEstimation = this.percentileEstimation.Clone(),
+                    top100 = top100Copy, top100to200 = top100to200Copy,
+                    ownerTopScore = this.ownerTopScore,
+                    CurrentVersion = this.CurrentVersion
+                };
             }
         }
 
@@ -140,8 +138,8 @@ namespace WcfDataSync
 
             //divide this difference by increment
             double incrementPerEntry = (scoreAtFloor - scoreAtFloorBelow) / (rankEstimate + 1);
-            // Continuing the example, a score of 200000 is 225244 below the band top, so 225244 /
-            // 106311 = 2.12 steps.
+            // With three scores in the lowest band a step is 425244 / 4 = 106311, and a score of
+            // 200000 is 225244 below the band top, so 225244 / 106311 = 2.12 steps.
             scoreDiff = scoreDiff / incrementPerEntry;
             //remove decimal, losing precision but being 
             //biased for a pessimistic ranking estimation.
@@ -172,17 +170,15 @@ namespace WcfDataSync
         {
             if (floorId < 0)
                 return 0;
-            const int maxScr = int.MaxValue;
-            const int floorLmt = NumFloor;
             // 100 / 2 * 101 = 5050, the triangular number of the top floor; integer division by 2
             // first is exact here because 100 is even.
-            const int numerator = (floorLmt / 2 * (floorLmt + 1));
+            const int numerator = (NumFloor / 2 * (NumFloor + 1));
             // int.MaxValue / 5050 = 425244, the unit each floor threshold is scaled by.
-            int multiplier = maxScr / numerator;
+            int multiplier = int.MaxValue / numerator;
             // The top floor is pinned to int.MaxValue so the last band reaches the largest int
             // score rather than stopping at 5050 * 425244.
-            if (floorId == floorLmt)
-                return maxScr;
+            if (floorId == NumFloor)
+                return int.MaxValue;
             // Thresholds grow triangularly: floor 1 = 425244, floor 2 = 1275732, floor 99 =
             // 2104957800, so higher bands are wider. Floor 0 gives 0, the bottom of floor 1.
             return floorId * (floorId + 1) / 2 * multiplier;
@@ -244,14 +240,11 @@ namespace WcfDataSync
 
         public override string ToString()
         {
-            string retVal = string.Empty;
-
-            retVal += "[" + (this.gamerTag ?? "NULL_NAME") + "=" +
+            return "[" + (this.gamerTag ?? "NULL_NAME") + "=" +
             (this.TotalScore.ToString() + "/" + this.lifeScore + "/" + this.deathScore) + "@=" +
             this.LocalDateTimeRecorded.ToShortDateString() + "/" + (int)this.lifeTime.TotalMilliseconds + "/" +
             (int)this.deathTime.TotalMilliseconds + ".." + this.maxCombo.ToString()
             + "\n#=" + localRank + " <=" + localPointsToNextRank;
-            return retVal;
         }
 
         object ICloneable.Clone() { return Clone(); }
