@@ -90,7 +90,7 @@ namespace SyreLio
 
         public static void RegisterNewGuid()
         {
-            RegisterNewGuid(Guid.NewGuid().ToString());
+            RegisterNewGuid(GenerateNewGuid());
         }
     }
 }
